@@ -45,7 +45,7 @@ public class aiAdjust : MonoBehaviour
         }
 
         // Wheel spin updates stop beyond 25 units from the player to save work.
-        if (Vector3.Distance(this.transform.position, gameControl.gc.playerPos.position) > 25f)
+        if (Vector3.Distance(this.transform.position, gameControl.Instance.playerPos.position) > 25f)
         {
             vc.spinUpdateRate = VehicleController.UpdateRate.Disabled;
         }
@@ -62,7 +62,7 @@ public class aiAdjust : MonoBehaviour
         {
             vc.tireFriction = 0.99f;
         }
-        else if (gameControl.gc.playerRank == 1)
+        else if (gameControl.Instance.playerRank == 1)
         {
             vc.tireFriction = 1.1f + Random.Range(0f, 0.2f);
         }

@@ -15,6 +15,7 @@ public class careerLeague
 	public  int distance; //distance in miles
 	public  int difficulty; //1-5
 	public  int RivalTally;
+	public  int rvt; //team videos watched this season
 
 	public careerLeague (string nme, int tuCost) {
 		name = nme;

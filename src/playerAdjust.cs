@@ -14,7 +14,7 @@ public class playerAdjust : MonoBehaviour
         RB = GetComponent<Rigidbody>();
         // Overwrites the same player reference that playerManager sets, so whichever Awake runs
         // last wins.
-        gameControl.gc.playerPos = this.transform;
+        gameControl.Instance.playerPos = this.transform;
         stats = GetComponent<Statistics>();
 
         InvokeRepeating("checkPos", 5, 10f);
@@ -34,7 +34,7 @@ public class playerAdjust : MonoBehaviour
             vc.aeroDownforce = 0;
         }
 
-        gameControl.gc.playerRank = stats.rank;
+        gameControl.Instance.playerRank = stats.rank;
     }
     private void checkPos()
     {

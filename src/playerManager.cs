@@ -15,7 +15,7 @@ public class playerManager : MonoBehaviour
 
     private void Awake()
     {
-        gameControl.gc.playerPos = this.transform;
+        gameControl.Instance.playerPos = this.transform;
         Body = this.GetComponent<Rigidbody>();
         Vehicle = this.GetComponent<VehicleController>();
         pc = this.GetComponent<PlayerControl>();
@@ -73,11 +73,11 @@ public class playerManager : MonoBehaviour
             // Lead in seconds: average time per unit of completion times the completion gap to
             // second place. Example: 120 s at 0.6 completion, second on 0.5, gives 200 × 0.1 = 20
             // s. Needs a second racer in racerRanks.
-            gameControl.gc.playerLead = (stats.totalTimeCounter / RankManager.instance.racerRanks[stats.rank - 1].raceCompletion) * (RankManager.instance.racerRanks[stats.rank - 1].raceCompletion - RankManager.instance.racerRanks[stats.rank].raceCompletion);
+            gameControl.Instance.playerLead = (stats.totalTimeCounter / RankManager.instance.racerRanks[stats.rank - 1].raceCompletion) * (RankManager.instance.racerRanks[stats.rank - 1].raceCompletion - RankManager.instance.racerRanks[stats.rank].raceCompletion);
         }
         else
         {
-            gameControl.gc.playerLead = 0;
+            gameControl.Instance.playerLead = 0;
         }
 
         // The blob shadow hides once the car rolls more than 30° either way.
@@ -91,12 +91,12 @@ public class playerManager : MonoBehaviour
             blobShadow.gameObject.SetActive(true);
         }
 
-        gameControl.gc.playerRank = stats.rank;
+        gameControl.Instance.playerRank = stats.rank;
     }
 
     private void posCheck()
     {
-        gameControl.gc.playerRank = stats.rank;
+        gameControl.Instance.playerRank = stats.rank;
     }
     public void finishProcedure()
     {
