@@ -25,7 +25,7 @@ public class dust : MonoBehaviour {
 	
 	// FixedUpdate is called once per physics step
 	void FixedUpdate () {
-		
+		handleDust ();
 	}
 
 	void handleDust() {

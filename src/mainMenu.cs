@@ -63,6 +63,7 @@ public class mainMenu : MonoBehaviour {
 		// fractional.
 		if (((float)PlayerData.persistentData.menuAS / (float)PlayerData.persistentData.menuLC) < 0.25f && UnityEngine.Advertisements.Advertisement.IsReady ("video")) {
 			UnityEngine.Advertisements.Advertisement.Show ("video");
+			PlayerData.persistentData.menuAS++;
 		}
 		showBanner ();
 	}
@@ -222,6 +223,7 @@ public class mainMenu : MonoBehaviour {
 			PlayerData.persistentData.league.loadQ = false;
 		}
 		PlayerData.persistentData.IsSingleRace = false;
+		PlayerData.persistentData.flagLM = true;
 		PlayerData.persistentData.nextScene = PlayerData.persistentData.league.tracks[PlayerData.persistentData.league.stage].sceneName;
 		SceneManager.LoadScene ("levelload");
 	}
@@ -330,6 +332,8 @@ if (selectedLeague == 1) {
 			} else {
 				btnTeamRV.SetActive (false);
 			}
+		} else {
+			btnTeamRV.SetActive (false);
 		}
 		int cstHandle = PlayerData.persistentData.league.tuneupCost;
 		int cstPower = PlayerData.persistentData.league.tuneupCost;
