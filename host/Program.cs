@@ -15,7 +15,7 @@ public static class Program
 {
 	static List<GameObject> cars = new List<GameObject>();
 	static Dictionary<string, string> shown = new Dictionary<string, string>();
-	static bool quit;
+	static bool quit, loaded;
 
 	public static void Main()
 	{
@@ -38,7 +38,7 @@ public static class Program
 		new GameObject("RewardedVideoHandler").AddComponent<RewardedVideoHandler>();
 		new GameObject("PersistentAudio").AddComponent<PersistentAudio>();
 		new GameObject("gameload").AddComponent<gameload>();
-		Frames(2);
+		Frames(1);
 	}
 
 	// One command, then one frame (n for "frames n").
@@ -90,11 +90,12 @@ public static class Program
 		return field;
 	}
 
-	// The race kit's part at the end of a race: the player finishes at that rank with that time (kept as the lap
-	// time), the AI take the other places in grid order, and every racer finishes.
+	// The race kit's part at the end of a race: the player finishes at that rank with that time (in qualifying, the
+	// lap time), the AI take the other places in grid order, and every racer finishes.
 	static void Finish(int rank, float seconds)
 	{
-		PlayerPrefs.SetFloat("BestTimeFloat" + SceneManager.GetActiveScene().name, seconds);
+		PlayerData data = PlayerData.persistentData;
+		if (data.IsSingleRace ? data.IsQualifying : data.league.loadQ) PlayerPrefs.SetFloat("BestTimeFloat" + SceneManager.GetActiveScene().name, seconds);
 		int next = 1;
 		foreach (GameObject car in cars)
 		{
@@ -126,6 +127,7 @@ public static class Program
 		else if (scene == "levelload") new GameObject("levelload").AddComponent<levelload>();
 		else Track();
 		shown = Screen();
+		loaded = true;
 	}
 
 	static void Menu()
@@ -137,6 +139,7 @@ public static class Program
 		Fill(menu);
 		menu.dataScr = data;
 		menu.menuCarSpawnPos = new GameObject("menuCarSpawnPos").transform;
+		menu.tglSRQ.isOn = true;
 		menu.tglSRQ.onValueChanged.AddListener(on => menu.setSRQ());
 		menu.tglDmg.onValueChanged.AddListener(on => menu.setDmg());
 		menu.tglDust.onValueChanged.AddListener(on => menu.setDust());
@@ -239,10 +242,15 @@ public static class Program
 		return go.AddComponent(type);
 	}
 
-	// Runs n frames, then prints what changed on screen.
+	// Runs n frames, and one more after each scene load so that the new scene has started, then prints what
+	// changed on screen.
 	static void Frames(int n)
 	{
-		for (int i = 0; i < n; i++) Engine.Frame();
+		for (int i = 0; i < n || loaded; i++)
+		{
+			loaded = false;
+			Engine.Frame();
+		}
 		Dictionary<string, string> now = Screen();
 		foreach (KeyValuePair<string, string> item in now)
 			if (item.Value != (shown.TryGetValue(item.Key, out string was) ? was : item.Key.EndsWith(":") ? "" : "hidden"))
@@ -257,7 +265,7 @@ public static class Program
 		foreach (GameObject go in GameObject.all)
 		{
 			string path = PathOf(go);
-			now[path] = go.activeInHierarchy ? "shown" : "hidden";
+			now[path] = go.activeSelf ? "shown" : "hidden";
 			foreach (Component c in go.components)
 			{
 				string value = c is Text t ? t.text : c is InputField f ? f.text : c is Image im ? im.sprite?.name
