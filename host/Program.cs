@@ -186,8 +186,8 @@ public static class Program
 		{
 			car.AddComponent<OpponentControl>();
 			car.AddComponent<Statistics>();
-			car.AddComponent<opponentManager>().blobShadow = shadow;
 			car.AddComponent<aiAdjust>();
+			car.AddComponent<opponentManager>().blobShadow = shadow;
 			car.AddComponent<careerOpponent>();
 		}
 		else
