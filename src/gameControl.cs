@@ -46,11 +46,7 @@ public class gameControl : MonoBehaviour {
 		PlayerPrefs.DeleteKey ("BestTimeFloat" + SceneManager.GetActiveScene().name);
 		// Hands the chosen laps to the race: single-race laps, or the career distance as per cent of the track's laps.
 		if (PlayerData.persistentData) {
-			if (PlayerData.persistentData.IsSingleRace) {
-				RGSK.RaceManager.instance.totalLaps = PlayerData.persistentData.SRLaps;
-			} else {
-				RGSK.RaceManager.instance.totalLaps = PlayerData.persistentData.league.tracks [PlayerData.persistentData.league.stage].laps * PlayerData.persistentData.league.distance / 100;
-			}
+			RGSK.RaceManager.instance.totalLaps = PlayerData.persistentData.IsSingleRace ? PlayerData.persistentData.SRLaps : PlayerData.persistentData.league.tracks [PlayerData.persistentData.league.stage].laps * PlayerData.persistentData.league.distance / 100;
 		}
 	}
 	

@@ -28,7 +28,7 @@ namespace UnityEngine
 			Advertisements.Advertisement.Reset();
 		}
 
-		// Start for new behaviours, then FixedUpdate, due invokes, Update, LateUpdate and OnGUI; at the end of the
+		// Start for new behaviours, then FixedUpdate, due repeating invokes, Update, LateUpdate and OnGUI; at the end of the
 		// frame a pending scene load and the destroyed objects.
 		public static void Frame()
 		{
@@ -38,7 +38,7 @@ namespace UnityEngine
 			Phase(list, "FixedUpdate");
 			foreach (Pending p in invokes.Where(p => p.due <= Time.time + 0.001f && p.target.live).ToList())
 			{
-				if (p.rate > 0) p.due += p.rate; else invokes.Remove(p);
+				p.due += p.rate;
 				p.target.Call(p.method);
 			}
 			Phase(list, "Update");
