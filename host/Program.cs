@@ -70,7 +70,7 @@ public static class Program
 		GameObject control = GameObject.Find(w[0]);
 		if (control && control.GetComponent<Toggle>() != null) { control.GetComponent<Toggle>().isOn = w[1] == "on"; return; }
 		if (control && control.GetComponent<Slider>() != null) { control.GetComponent<Slider>().value = float.Parse(w[1], CultureInfo.InvariantCulture); return; }
-		foreach (MonoBehaviour b in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+		foreach (MonoBehaviour b in Engine.Behaviours().Where(b => b.gameObject.activeInHierarchy))
 		{
 			MethodInfo m = b.GetType().GetMethod(w[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			if (m == null) continue;

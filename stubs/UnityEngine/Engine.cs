@@ -32,7 +32,7 @@ namespace UnityEngine
 		// frame a pending scene load and the destroyed objects.
 		public static void Frame()
 		{
-			List<MonoBehaviour> list = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+			List<MonoBehaviour> list = Behaviours();
 			foreach (MonoBehaviour b in list)
 				if (b.live && !b.started) { b.started = true; b.Call("Start"); }
 			Phase(list, "FixedUpdate");
@@ -55,6 +55,9 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			invokes.RemoveAll(p => p.target.destroyed);
 		}
+
+		// Every behaviour of every object, in the order they were made.
+		internal static List<MonoBehaviour> Behaviours() { return GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList(); }
 
 		static void Phase(List<MonoBehaviour> list, string method)
 		{
@@ -99,7 +102,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			foreach (MonoBehaviour b in GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList()) b.Call("OnApplicationQuit");
+			foreach (MonoBehaviour b in Engine.Behaviours()) b.Call("OnApplicationQuit");
 			quitting?.Invoke();
 		}
 
