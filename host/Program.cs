@@ -159,7 +159,9 @@ public static class Program
 		Fill(control);
 		control.qTimes = new float[] { 19f };
 		control.DustMaterial = new Material();
-		new GameObject("Wall") { tag = "Wall" }.AddComponent<Collider>();
+		Collider wall = new GameObject("Wall") { tag = "Wall" }.AddComponent<Collider>();
+		wall.transform.position = new Vector3(8, 0, 0);
+		wall.size = new Vector3(1, 2, 1000);
 		GameObject cam = new GameObject("Main Camera");
 		cam.AddComponent<Camera>();
 		cam.AddComponent<camFollow>();

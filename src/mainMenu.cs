@@ -196,7 +196,7 @@ public class mainMenu : MonoBehaviour {
 		if (menuCarObj != null) {
 			Destroy (menuCarObj);
 		}
-		txtLeagueDiff.text = "Season Difficulty: " + PlayerData.persistentData.league.difficulty.ToString ();
+		txtLeagueDiff.text = "Season Difficulty: " + (PlayerData.persistentData.league.difficulty * 10).ToString () + "%";
 		menuCarObj = Instantiate (Resources.Load ("MenuCars/mc" + PlayerData.persistentData.league.getPlayerTeam().car, typeof(GameObject)), menuCarSpawnPos.position, menuCarSpawnPos.rotation) as GameObject;
 				// stage equal to the track count means every race is done, so only the finish
 				// button is offered.

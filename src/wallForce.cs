@@ -13,9 +13,9 @@ public class wallForce : MonoBehaviour
     {
         if (other.tag == "Wall")
         {
-            // Pushes along world-space left at a point 1.5 units along world Z, for every physics
-            // step spent inside a wall.
-            rb.AddForceAtPosition(Vector3.left * 20000, rb.transform.position + new Vector3(0, 0, 1.5f));
+            // Pushes away from the wall's nearest point, at a point 1.5 units ahead of the car, for
+            // every physics step spent inside a wall.
+            rb.AddForceAtPosition((rb.transform.position - other.ClosestPoint(rb.transform.position)).normalized * 20000, rb.transform.TransformPoint(new Vector3(0, 0, 1.5f)));
             print(rb.velocity.magnitude);
         }
     }

@@ -57,6 +57,9 @@ public class RaceTests : GameTest
 		Run("wall");
 		Assert.Equal(10f, body.velocity.z, 3);
 		Assert.Equal(-20000f / 1200 / 30, body.velocity.x, 3);
+		GameObject.Find("Wall").transform.position = new Vector3(-3, 0, 0);
+		Run("wall");
+		Assert.Equal(20000f / 1200 / 30 * (1 - 1 / 1.3f), body.velocity.x, 3);
 		ai.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 12);
 		ai.SendMessage("OnCollisionEnter", new Collision { transform = GameObject.Find("Wall").transform });
 		Assert.Equal(10f, ai.GetComponent<Rigidbody>().velocity.z, 3);

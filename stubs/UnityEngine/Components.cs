@@ -1,5 +1,5 @@
 // Stand-in for Unity's built-in components and assets (UnityEngine). Nothing is simulated or drawn: Rigidbody only
-// holds its velocities, and collisions reach scripts through SendMessage.
+// holds its velocities, a Collider is a box, and collisions reach scripts through SendMessage.
 namespace UnityEngine
 {
 	public class Rigidbody : Component
@@ -34,8 +34,17 @@ namespace UnityEngine
 		public Material material;
 	}
 
+	// A box of the given size at its object's position and rotation.
 	public class Collider : Component
 	{
+		public Vector3 size;
+
+		public Vector3 ClosestPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			l = new Vector3(System.Math.Clamp(l.x, -size.x / 2, size.x / 2), System.Math.Clamp(l.y, -size.y / 2, size.y / 2), System.Math.Clamp(l.z, -size.z / 2, size.z / 2));
+			return transform.position + transform.rotation * l;
+		}
 	}
 
 	public class Collision

@@ -149,6 +149,8 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
+		public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
+
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 
 		// Points the forward axis at the target, keeping world up.
