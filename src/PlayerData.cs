@@ -37,7 +37,7 @@ public class PlayerData : MonoBehaviour
     public string srPlayerCar;
     public bool optDmg;
     public bool optDust;
-    public bool OptionSingleRaceQuality = true;
+    public bool OptionSingleRaceQualifying = true;
 
     public int adCount;
     public int loadCount;

@@ -507,7 +507,7 @@ if (selectedLeague == 1) {
 		}
 		// With qualifying, the starting order is left to qualifying. Without it, the grid is
 		// shuffled.
-		if (PlayerData.persistentData.OptionSingleRaceQuality) {
+		if (PlayerData.persistentData.OptionSingleRaceQualifying) {
 			PlayerData.persistentData.IsQualifying = true;
 		} else {
 			PlayerData.persistentData.IsQualifying = false;
@@ -637,7 +637,7 @@ public void setSRLaps (int step) {
 	}
 
 	public void setSRQ () {
-		PlayerData.persistentData.OptionSingleRaceQuality = tglSRQ.isOn;
+		PlayerData.persistentData.OptionSingleRaceQualifying = tglSRQ.isOn;
 	}
 
 	public void setDmg () {

@@ -57,7 +57,7 @@ public class SingleRaceTests : GameTest
 		Run("setSRDiff 20");
 		Assert.Equal("100%", Menu.txtSRDiff.text);
 		Run("tglSRQ off");
-		Assert.False(Data.OptionSingleRaceQuality);
+		Assert.False(Data.OptionSingleRaceQualifying);
 		Run("loadSRCars 1\ngetSRCar 0\nloadSRTracks\ngetSRTrack 0\nloadSRace");
 		Assert.False(Data.IsQualifying);
 		Assert.Equal(10, Data.srGrid.Distinct().Count());
