@@ -59,9 +59,8 @@ public class mainMenu : MonoBehaviour {
 			// is never a zero divisor.
 			PlayerData.persistentData.menuLC++;
 		// An interstitial plays only while shown ads stay below a quarter of menu loads. For
-		// example, 2 ads over 10 loads gives 0.2 and plays. The float casts keep the ratio
-		// fractional.
-		if (((float)PlayerData.persistentData.menuAS / (float)PlayerData.persistentData.menuLC) < 0.25f && UnityEngine.Advertisements.Advertisement.IsReady ("video")) {
+		// example, 2 ads over 10 loads gives 0.2 and plays.
+		if ((PlayerData.persistentData.menuAS / PlayerData.persistentData.menuLC) < 0.25f && UnityEngine.Advertisements.Advertisement.IsReady ("video")) {
 			UnityEngine.Advertisements.Advertisement.Show ("video");
 			PlayerData.persistentData.menuAS++;
 		}
