@@ -5,7 +5,6 @@ public class camFollow : MonoBehaviour {
 	public Transform camPos1;
 	public int camPos; //1=rear,2=top,3=dash
 	public float adjust;
-	Vector3 temp;
 	public float distance = 10.0f;
 	public float height = 5.0f;
 	public float heightDamping = 2.0f;
@@ -94,8 +93,7 @@ public class camFollow : MonoBehaviour {
 		transform.position -= currentRotation * Vector3.forward * distance;
 
 		// Set the height of the camera
-		temp = new Vector3 (transform.position.x, currentHeight, transform.position.z);
-		transform.position = temp;
+		transform.position = new Vector3 (transform.position.x, currentHeight, transform.position.z);
 
 		// Always look at the target
 		transform.LookAt (target);

@@ -169,9 +169,8 @@ public class gameControl : MonoBehaviour {
 			}
 		}
 
-		CT_SortByQ sortByPoints = new CT_SortByQ(); //sort
 		// Sorts the passed list in place, so the league grid keeps the qualifying order.
-		raceGrid.Sort (sortByPoints);
+		raceGrid.Sort (new CT_SortByQ ());
 
 		// raceGrid, stdNames and stdResult each need at least totalRacers entries.
 		for (int i = 0; i < RGSK.RankManager.instance.totalRacers; i++) {

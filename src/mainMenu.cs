@@ -276,8 +276,7 @@ if (selectedLeague == 1) {
 	}
 
 	public void loadStandingsQ(){
-		CT_SortByQ sortQ = new CT_SortByQ ();
-		PlayerData.persistentData.league.grid.Sort (sortQ);
+		PlayerData.persistentData.league.grid.Sort (new CT_SortByQ ());
 		int i = 0;
 					// While loadQ is still set, qualifying has not run, so times show as dashes.
 					if (PlayerData.persistentData.league.loadQ) {
